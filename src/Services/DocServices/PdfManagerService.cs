@@ -1,0 +1,47 @@
+using Locations_api.Dtos.DocDtos;
+using Locations_api.Models.Document;
+using Locations_api.Shared;
+using iText.Kernel.Pdf;
+
+namespace Locations_api.Services.DocServices;
+
+[Service]
+public class PdfManagerService
+{
+    private readonly DocService docService;
+    private readonly IConfiguration configuration;
+
+    public PdfManagerService(DocService docService, IConfiguration configuration)
+    {
+        this.docService = docService;
+        this.configuration = configuration;
+    }
+
+    public List<PdfField> getFields(Doc doc)
+    {
+        return null;
+    }
+
+    public void completeForm(Doc doc,
+        IDictionary<string, string> formValues)
+    {
+        
+        //get the template
+        String filepath = "D:\\Mvc\\Administratif\\Investissement locatif\\Documents par défaut\\Quittance.pdf";
+             
+        PdfReader pdfReader = new PdfReader(filepath);
+
+        //create new doc
+        //complete fields
+        PdfDoc pdfDoc = new PdfDoc(pdfReader
+            , configuration);
+
+        pdfDoc.populatePages()
+            .populateFields()
+            ;
+        
+        pdfDoc.completeForm(doc, formValues);
+
+        pdfReader.Close();
+    }
+}
