@@ -1,6 +1,5 @@
 using Locations_api.Models.Evaluation;
 using Locations_api.Repositories;
-using Locations_api.Repositories.EvaluationRepositories;
 
 namespace Locations_api.Dtos.EvaluationDtos;
 

@@ -1,9 +1,7 @@
 using Locations_api.Dtos.FinancesDtos;
 using Locations_api.Models.Finances;
-using Locations_api.Providers;
 using Locations_api.Repositories.FinancesRepositories;
 using Locations_api.Repositories.LocationRepositories;
-using Locations_api.Repositories.UtilRepositories;
 using Locations_api.Shared;
 
 namespace Locations_api.Services.FinancesServices

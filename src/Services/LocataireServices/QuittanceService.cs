@@ -6,6 +6,7 @@ using Locations_api.Repositories.DocRepositories;
 
 using Locations_api.Repositories.FinancesRepositories;
 using Locations_api.Services.DocServices;
+using Locations_api.Services.LmnpServices.Helpers;
 using System.Globalization;
 using Locations_api.Repositories.LocationRepositories;
 using System.Text.RegularExpressions;

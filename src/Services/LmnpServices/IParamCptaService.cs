@@ -1,0 +1,10 @@
+namespace Locations_api.Services.LmnpServices
+{
+    public interface IInjectedServiceBase
+    {
+    }
+
+    public interface IParamCptaService
+    {
+    }
+}
