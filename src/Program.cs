@@ -13,7 +13,8 @@ foreach (var type in Assembly.GetExecutingAssembly().GetTypes().Where(t =>
 {
     builder.Services.AddScoped(type);
 }
-builder.Services.AddControllers();
+// The models leave many non-nullable strings unset: they are not required.
+builder.Services.AddControllers(options => options.SuppressImplicitRequiredAttributeForNonNullableReferenceTypes = true);
 
 var app = builder.Build();
 

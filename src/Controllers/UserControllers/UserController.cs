@@ -22,4 +22,11 @@ public class UserController
     {
         return userLoginService.save(user);
     }
+
+    [HttpPost]
+    [Route("/api/user/login")]
+    public String login([FromBody] User user)
+    {
+        return userLoginService.Authenticate(user);
+    }
 }
