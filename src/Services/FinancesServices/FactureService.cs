@@ -65,8 +65,8 @@ namespace Locations_api.Services.FinancesServices
                 if (facture.iddoc != null)
                 {
                     docRepository.delete(facture.iddoc.Value);
+                    factureRepository.deleteDoc(facture.iddoc.Value);
                 }
-                factureRepository.deleteDoc(idfacture);
             }
 
 
