@@ -13,11 +13,13 @@ public class PdfDoc : Doc
     private readonly IConfiguration configuration;
     public string email { get; set; }
     public List<PdfPage> lstpages { get; set; }
+    public List<PdfField> lstfields { get; set; }
     public DateTime dtcreation { get; set; }
 
     public PdfDoc(PdfReader pdfReader, IConfiguration configuration)
     {
         lstpages = new List<PdfPage>();
+        lstfields = new List<PdfField>();
         this.pdfReader = pdfReader;
         this.configuration = configuration;
     }
@@ -37,6 +39,13 @@ public class PdfDoc : Doc
         {
             PdfWidgetAnnotation widget = field.Value.GetWidgets()[0];
             PdfArray rect = widget.GetRectangle();
+            // [llx, lly, urx, ury] in points from the page's lower left corner: top is the upper edge.
+            float[] r = rect.ToFloatArray();
+            lstfields.Add(new PdfField
+            {
+                key = field.Key, name = field.Key, type = "text", value = field.Value.GetValueAsString(),
+                left = r[0], top = r[3], width = r[2] - r[0], height = r[3] - r[1]
+            });
         }
 
         return this;
@@ -74,8 +83,12 @@ public class PdfDoc : Doc
             byte[] byteData = outputStream.ToArray();
             var DocRootPath = configuration.GetValue<string>("DocRootPath");
 
-            var path = DocRootPath + "/" + new UtilDoc().getPath(doc) + "/" + doc.nomfic;
-            File.WriteAllBytes(path, byteData);
+            var folder = DocRootPath + "/" + new UtilDoc().getPath(doc);
+            if (!Directory.Exists(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+            File.WriteAllBytes(folder + "/" + doc.nomfic, byteData);
         }
     }
 }

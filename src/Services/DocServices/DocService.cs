@@ -46,7 +46,7 @@ public class DocService
             return null;
         }
 
-        doc.nomfic = DocRootPath + "\\" + doc.nomfic.Replace("\\", "\\\\").Replace("/", "\\");
+        doc.nomfic = DocRootPath + "/" + doc.nomfic;
         if (!File.Exists(doc.nomfic))
         {
             return null;

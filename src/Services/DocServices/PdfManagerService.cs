@@ -17,9 +17,15 @@ public class PdfManagerService
         this.configuration = configuration;
     }
 
+    /// <summary>
+    /// The form fields of the document's PDF, with their values and widget rectangles.
+    /// </summary>
     public List<PdfField> getFields(Doc doc)
     {
-        return null;
+        PdfReader pdfReader = new PdfReader(configuration.GetValue<string>("DocRootPath") + "/" + doc.nomfic);
+        List<PdfField> fields = new PdfDoc(pdfReader, configuration).populateFields().lstfields;
+        pdfReader.Close();
+        return fields;
     }
 
     public void completeForm(Doc doc,
@@ -27,7 +33,7 @@ public class PdfManagerService
     {
         
         //get the template
-        String filepath = "D:\\Mvc\\Administratif\\Investissement locatif\\Documents par défaut\\Quittance.pdf";
+        String filepath = configuration.GetValue<string>("QuittanceTemplatePath")!;
              
         PdfReader pdfReader = new PdfReader(filepath);
 
