@@ -8,4 +8,5 @@ if ! command -v pdftotext >/dev/null; then
     apt-get update -qq
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq poppler-utils >/dev/null
 fi
+. stubs/start.sh
 dotnet test tests "$@"

@@ -20,7 +20,7 @@ public class EmailController: ControllerBase
     [Route("/api/send-email")]
     public bool sendEmail([FromBody] string email)
     {
-        emailService.sendEmail("contact@mail.example");
+        emailService.sendEmail(email);
         return true;
     }
 }

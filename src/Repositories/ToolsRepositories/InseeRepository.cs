@@ -9,14 +9,17 @@ namespace Locations_api.Repositories.ToolsRepositories
     public class InseeRepository
     {
 
-        public InseeRepository() {
+        private readonly IConfiguration configuration;
+
+        public InseeRepository(IConfiguration configuration) {
+            this.configuration = configuration;
         }
 
 
         public async Task<IndiceIrl> getLastIrl()
         {
             HttpClient client = new HttpClient();
-            String content = await client.GetStringAsync("https://bdm.insee.fr/series/sdmx/data/SERIES_BDM/001515333?lastNObservations=1");
+            String content = await client.GetStringAsync(configuration["InseeIrlUrl"]);
 
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(content);

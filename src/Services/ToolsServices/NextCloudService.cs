@@ -11,10 +11,12 @@ namespace Locations_api.Services.ToolsServices;
 public class NextCloudService {
 
     private readonly LocataireRepository locataireRepository;
+    private readonly IConfiguration configuration;
 
-    public NextCloudService(LocataireRepository locataireRepository)
+    public NextCloudService(LocataireRepository locataireRepository, IConfiguration configuration)
     {
         this.locataireRepository = locataireRepository;
+        this.configuration = configuration;
     }
 
     /// <summary>
@@ -52,7 +54,7 @@ public class NextCloudService {
 
         // Construire la requête PUT
         var request = new HttpRequestMessage(new HttpMethod("PUT"), 
-            "https://nextcloud.example/nextcloud/remote.php/dav/addressbooks/users/contactsuser/contacts/" + vcardName);
+            configuration["NextCloudContactsUrl"] + vcardName);
 
         // Ajouter les en-têtes
         request.Headers.TryAddWithoutValidation("Authorization", "Basic " + credentials);
@@ -95,7 +97,7 @@ public class NextCloudService {
 
         // Construire la requête DELETE
         var request = new HttpRequestMessage(new HttpMethod("DELETE"), 
-            "https://nextcloud.example/nextcloud/remote.php/dav/addressbooks/users/contactsuser/contacts/" + locataire.vcardname);
+            configuration["NextCloudContactsUrl"] + locataire.vcardname);
 
         // Ajouter les en-têtes
         request.Headers.TryAddWithoutValidation("Authorization", "Basic " + credentials);
