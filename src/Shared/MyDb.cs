@@ -46,32 +46,21 @@ public class MyDb<T> where T : new()
     }
 
     /// <summary>
-    /// Properties whose value is not their type's default: those that a filter uses.
-    /// </summary>
-    public static IEnumerable<PropertyInfo> setProperties(object? filter)
-    {
-        if (filter == null)
-        {
-            return Enumerable.Empty<PropertyInfo>();
-        }
-
-        return typeof(T).GetProperties().Where(p =>
-        {
-            var value = p.GetValue(filter);
-            return value != null && !(p.PropertyType.IsValueType && value.Equals(Activator.CreateInstance(p.PropertyType)));
-        });
-    }
-
-    /// <summary>
-    /// The SQL condition of a filter, with its values bound as parameters.
+    /// The SQL condition of a filter: `col = @col` for each property whose value is not its type's
+    /// default (null, 0, DateTime.MinValue), with the values bound as parameters.
     /// </summary>
     public string where(T? filter)
     {
-        var conditions = setProperties(filter).Select(p =>
+        var conditions = new List<string>();
+        foreach (var property in filter == null ? Array.Empty<PropertyInfo>() : typeof(T).GetProperties())
         {
-            addParameter(p.Name, p.GetValue(filter));
-            return "`" + p.Name.ToUpperInvariant() + "` = @" + p.Name;
-        }).ToList();
+            var value = property.GetValue(filter);
+            if (value != null && !(property.PropertyType.IsValueType && value.Equals(Activator.CreateInstance(property.PropertyType))))
+            {
+                addParameter(property.Name, value);
+                conditions.Add("`" + property.Name.ToUpperInvariant() + "` = @" + property.Name);
+            }
+        }
         return conditions.Count == 0 ? "" : " WHERE " + string.Join(" AND ", conditions);
     }
 
