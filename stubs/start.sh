@@ -5,7 +5,7 @@
 #   INSEE's series service on 127.0.0.1:8731; the CardDAV address book on 127.0.0.1:8732, its
 #   cards in $LOCATIONS_STUBS/carddav.
 stubs_dir=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
-export LOCATIONS_STUBS=${LOCATIONS_STUBS:-$(dirname "$stubs_dir")/data/stubs}
+export LOCATIONS_STUBS=${LOCATIONS_STUBS:-/tmp/locations-stubs}
 mkdir -p "$LOCATIONS_STUBS"/mail/{tmp,new,cur} "$LOCATIONS_STUBS/carddav"
 if ! /usr/bin/python3 -c "import aiosmtpd" 2>/dev/null; then
     apt-get update -qq

@@ -38,11 +38,14 @@ public class ToolsTests
         var (_, twin2) = await LocationTests.Rental("Jumelle");
         App.Sql($"UPDATE LOCATAIRE SET EMAIL = 'jumeaux@example.org' WHERE IDLOCATAIRE IN ({twin1}, {twin2})");
 
-        await App.Post("/api/send-email", "Courriel@example.org");
         await App.Post("/api/send-email", "jumeaux@example.org");
+        await App.Post("/api/send-email", "Courriel@example.org");
         string mail = await Mail("Courriel@example.org");
         await Mail("jumeaux@example.org");
-        await Task.Delay(500);
+        for (int i = 0; i < 50 && App.Sql("SELECT NOM FROM USER WHERE LOGIN = 'Courriel@example.org'") == null; i++)
+        {
+            await Task.Delay(200);
+        }
 
         Assert.Matches(new Regex("href=\"http://localhost:5000/choosepassword\\?id=[0-9a-f]{8}-[0-9a-f-]{27}\""), mail);
         Assert.Equal(idlocataire, App.Id("SELECT IDLOCATAIRE FROM USER WHERE LOGIN = 'Courriel@example.org'"));
