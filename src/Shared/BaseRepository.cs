@@ -68,10 +68,7 @@ public class BaseRepository<T> where T : new()
     private T insert(T obj, string onDuplicate)
     {
         var properties = typeof(T).GetProperties();
-        foreach (var property in properties)
-        {
-            myDbT.addParameter(property.Name, property.GetValue(obj));
-        }
+        myDbT.map(obj!);
         long id = myDbT.runInsert("INSERT INTO `" + table + "` ("
             + string.Join(", ", properties.Select(p => "`" + p.Name.ToUpperInvariant() + "`")) + ") VALUES ("
             + string.Join(", ", properties.Select(p => "@" + p.Name)) + ")" + onDuplicate);
