@@ -23,7 +23,7 @@ public static class App
         {
             builder.UseSetting("ConnectionStrings:Locations", ConnectionString);
             builder.UseSetting("DocRootPath", DocRoot);
-            builder.UseSetting("QuittanceTemplatePath", Path.Combine(Root, "src/Templates/Quittance.pdf"));
+            builder.UseSetting("QuittanceTemplatePath", Path.Combine(Root, "data/docs/Quittance.pdf"));
         });
 
     public static readonly HttpClient Client = factory.CreateClient();

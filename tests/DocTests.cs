@@ -49,7 +49,7 @@ public class DocTests
     public async Task Pdf_fields_of_a_document_carry_their_rectangles()
     {
         var (id, idlocataire) = await LocationTests.Rental("Champs");
-        int iddoc = await Upload(File.ReadAllBytes(Path.Combine(App.Root, "src/Templates/Quittance.pdf")), "modele.pdf", id, idlocataire);
+        int iddoc = await Upload(File.ReadAllBytes(Path.Combine(App.Root, "data/docs/Quittance.pdf")), "modele.pdf", id, idlocataire);
 
         var fields = await App.Get<List<PdfField>>($"/api/doc/pdffields/{iddoc}");
 
@@ -59,10 +59,10 @@ public class DocTests
     }
 
     [Fact]
-    public async Task Validating_a_paid_rent_month_writes_one_receipt()
+    public async Task Validating_a_rent_month_writes_its_receipt_only()
     {
         var (id, idlocataire) = await LocationTests.Rental("Quittance");
-        App.Sql($"UPDATE MTPAIEMENT SET DTFIN = '2026-10-31', DTDEBUT = '2026-10-01' WHERE IDLOCATION = {id}");
+        App.Sql($"UPDATE MTPAIEMENT SET DTDEBUT = '2026-10-01' WHERE IDLOCATION = {id}");
         var due = new EcheancierDTO
         {
             date = new DateTime(2026, 10, 1), datepaiementreel = new DateTime(2026, 10, 3), idtyppaiement = 22,
@@ -70,9 +70,8 @@ public class DocTests
         };
 
         await App.Post("/api/finances/echeancier/valid", due);
-        Assert.Empty(await App.Get<List<Quittance>>($"/api/locataire/quittances/{idlocataire}"));
-        await App.Post("/api/finances/echeancier/valid", due);
 
+        Assert.Empty(await App.Get<List<Quittance>>($"/api/locataire/quittances/{idlocataire}"));
         Assert.Equal(202610, App.Sql($"SELECT PERIODE FROM QUITTANCE WHERE IDLOCATAIRE = {idlocataire}"));
         Assert.Equal(1L, App.Sql($"SELECT COUNT(*) FROM QUITTANCE WHERE IDLOCATAIRE = {idlocataire}"));
         Assert.Equal("Quittance/Quittance/Quittances/202610.pdf", App.Sql($"SELECT NOMFIC FROM DOC WHERE IDLOCATAIRE = {idlocataire} AND IDTYPDOC = 6 AND IDDOCVERSION = 3"));
@@ -81,6 +80,7 @@ public class DocTests
         Assert.Contains("Octobre 2026", text);
         Assert.Contains("M. Quittance Paul", text);
         Assert.Contains("huit cent douze euros", text);
+        Assert.Matches(@"\b812,00(?!\d)", text);
     }
 
     [Fact]

@@ -17,19 +17,21 @@ public class FinancesTests
     public async Task Schedule_lists_dues_details_one_and_validates_it()
     {
         var (id, idlocataire) = await LocationTests.Rental("Echeance");
+        App.Sql($"UPDATE MTPAIEMENT SET DTDEBUT = '2026-11-01' WHERE IDLOCATION = {id}");
+        var dues = async () => (await App.Get<List<EcheancierDTO>>("/api/finances/echeancier")).Where(e => e.idlocation == id).Select(e => (e.date.Month, e.idtyppaiement, e.libelletyppaiement, e.mtecheance, e.mtpaiement));
 
-        var dues = (await App.Get<List<EcheancierDTO>>("/api/finances/echeancier")).Where(e => e.idlocation == id).ToList();
-        var detail = await App.Get<List<EcheancierDTO>>($"/api/finances/echeancier/detail?date=2026-12-01&idlocation={id}&idtyppaiement=22");
+        var before = await dues();
+        var detail = await App.Get<List<EcheancierDTO>>($"/api/finances/echeancier/detail?date=2026-11-01&idlocation={id}&idtyppaiement=22");
         await App.Post("/api/finances/echeancier/valid", new EcheancierDTO
         {
-            date = new DateTime(2026, 12, 1), datepaiementreel = new DateTime(2026, 12, 5), idtyppaiement = 22,
-            idlocation = id, idlocataire = idlocataire, mtpaiement = 812, idpayeur = 1
+            date = new DateTime(2026, 11, 1), datepaiementreel = new DateTime(2026, 11, 5), idtyppaiement = 22,
+            idlocation = id, idlocataire = idlocataire, idemprunt = 0, mtpaiement = 812, idpayeur = 1
         });
 
-        Assert.Equal(812, dues.Where(e => e.date == new DateTime(2026, 12, 1)).Sum(e => e.mtecheance));
-        Assert.All(dues, e => Assert.Equal(22, e.idtyppaiement));
+        Assert.Equal(new[] { (11, 22, "Loyer", 812m, 812m), (12, 22, "Loyer", 812m, 812m) }, before);
         Assert.Equal(new[] { (23, 700m), (24, 112m) }, detail.Select(d => (d.idtyppaiement, d.mtecheance)).OrderBy(d => d.Item1));
-        Assert.Equal(812m, App.Sql($"SELECT MTPAIEMENT FROM PAIEMENT WHERE IDLOCATION = {id} AND IDTYPPAIEMENT = 22 AND DTPAIEMENTREEL = '2026-12-05'"));
+        Assert.Equal(812m, App.Sql($"SELECT MTPAIEMENT FROM PAIEMENT WHERE IDLOCATION = {id} AND IDTYPPAIEMENT = 22 AND DTPAIEMENTREEL = '2026-11-05'"));
+        Assert.Equal(new[] { (11, 22, "Loyer", 812m, 0m), (12, 22, "Loyer", 812m, 812m) }, await dues());
     }
 
     [Fact]

@@ -41,8 +41,7 @@ namespace Locations_api.Repositories.LocataireRepositories
 
             // The tenant id is passed as a parameter rather than put into the query text.
             myDbT.addParameter("@idlocataire", idlocataire);
-            // The query gives a row for each detail type of the period: one period, one receipt.
-            return myDbT.getList<Quittance>(query).DistinctBy(quit => quit.periode).ToList();
+            return myDbT.getList<Quittance>(query);
         }
     }
 }

@@ -103,7 +103,7 @@ namespace Locations_api.Services.LocataireServices
                         // stored.
                         hash["MTLOYER"] = details.First(det => det.idtyppaiement == 23).mtpaiement.ToString();
                         hash["MTCHARGES"] = details.First(det => det.idtyppaiement == 24).mtpaiement.ToString();
-                        hash["LOYERCC"] = echeance.mtecheance.ToString("F");
+                        hash["LOYERCC"] = echeance.mtecheance.ToString("F2");
 
                         // The form is filled from the template entry before doc is changed into
                         // the stored receipt.
