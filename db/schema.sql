@@ -124,3 +124,13 @@ INSERT INTO TYPDOC (IDTYPDOC, LIBELLE, REPERTOIRE) VALUES
 INSERT INTO DOC (IDDOC, IDTYPDOC, IDLOCATION, IDLOCATAIRE, IDDOCVERSION, NOMFIC, DESCRIPTION, DTAJOUT, DTDOC) VALUES
     (1, 6, 0, 0, 1, 'Quittance.pdf', 'Modèle de quittance', NOW(), NOW());
 INSERT INTO PAYEUR (IDPAYEUR, LIBELLE) VALUES (1, 'CAF');
+-- Reference lists that no endpoint writes.
+INSERT INTO CIVILITE (CIVILITE, LIBELLECOURT, LIBELLELONG) VALUES (1, 'M.', 'Monsieur'), (2, 'Mme', 'Madame');
+INSERT INTO DUREECONTRAT (IDDUREECONTRAT, LIBELLE) VALUES (1, '1 an'), (2, '3 ans'), (3, '6 ans'), (4, '9 mois');
+INSERT INTO MODALITERGLT (IDMODALITERGLT, LIBELLE) VALUES (1, 'Virement'), (2, 'Prélèvement'), (3, 'Chèque');
+INSERT INTO USAGELOCAUX (IDUSAGELOCAUX, LIBELLE) VALUES (1, 'Habitation principale'), (2, 'Habitation secondaire'), (3, 'Mixte');
+INSERT INTO COMPOSANT (IDCOMPOSANT, LIBELLE, DUREEAMORT) VALUES
+    (1, 'Gros œuvre', 50), (2, 'Façades et toiture', 25), (3, 'Installations techniques', 20), (4, 'Agencements', 15),
+    (5, 'Travaux', 10), (6, 'Mobilier', 7), (7, 'Électroménager', 5);
+INSERT INTO JOURNALCPTA (IDJOURNALCPTA, LIBELLE) VALUES (1, 'Banque'), (2, 'Ventes'), (3, 'Achats'), (4, 'Opérations diverses');
+INSERT INTO ETATCPTA (IDETATCPTA, LIBELLE) VALUES (1, 'Compte de résultat'), (2, 'Bilan');

@@ -20,16 +20,16 @@ public class LmnpTests
     public async Task Depreciation_items_are_saved_listed_and_tabled_down_to_zero()
     {
         int id = await Property("Amort");
-        int idcomposant = App.Id("INSERT INTO COMPOSANT (LIBELLE, DUREEAMORT) VALUES ('Mobilier', 5)");
+        var mobilier = Assert.Single(await App.Get<List<Composant>>("/api/lmnp/amort/composants"), c => c.libelle == "Mobilier");
 
         var amort = await App.Post<Amort>("/api/lmnp/amort/save", new Amort
         {
-            idlocation = id, libelle = "Canapé", idcomposant = idcomposant, dtdebut = new DateTime(2024, 7, 1), dureeamort = 5, mtamort = 1000
+            idlocation = id, libelle = "Canapé", idcomposant = mobilier.idcomposant, dtdebut = new DateTime(2024, 7, 1), dureeamort = 5, mtamort = 1000
         });
         var table = await App.Get<List<TableauAmortissementDto>>($"/api/lmnp/amort/tableau/{id}/{amort.idamort}");
 
         Assert.Equal(("Mobilier", "Amort"), Assert.Single(await App.Get<List<AmortissementDto>>($"/api/lmnp/amort/list/{id}")) is var a ? (a.libellecomposant, a.libellelocation) : default);
-        Assert.Contains(await App.Get<List<Composant>>("/api/lmnp/amort/composants"), c => c.idcomposant == idcomposant);
+        Assert.Equal(7, mobilier.dureeamort);
         Assert.Equal(6, table.Count);
         Assert.Equal(1000m * 183 / 360 / 5, table[0].dotation, 6);
         Assert.All(table.Skip(1).SkipLast(1), row => Assert.Equal(200m, row.dotation));
@@ -67,9 +67,9 @@ public class LmnpTests
     [Fact]
     public async Task Journals_are_listed()
     {
-        int id = App.Id("INSERT INTO JOURNALCPTA (LIBELLE) VALUES ('Ventes')");
+        var journals = await App.Get<List<JournalCpta>>("/api/lmnp/journal/list");
 
-        Assert.Contains(await App.Get<List<JournalCpta>>("/api/lmnp/journal/list"), j => j.idjournalcpta == id && j.libelle == "Ventes");
+        Assert.Equal(new[] { (1, "Banque"), (2, "Ventes"), (3, "Achats"), (4, "Opérations diverses") }, journals.Select(j => (j.idjournalcpta, j.libelle)));
     }
 
     [Fact]
@@ -107,7 +107,7 @@ public class LmnpTests
         App.Sql($@"INSERT INTO PAIEMENT (IDLOCATION, IDTYPPAIEMENT, DTPAIEMENT, DTPAIEMENTREEL, MTPAIEMENT) VALUES
             ({id}, 22, '2025-03-01', '2025-03-02', 1000), ({id}, 23, '2025-04-01', '2025-04-02', 400)");
         App.Sql($"INSERT INTO AMORT (IDLOCATION, LIBELLE, IDCOMPOSANT, DTDEBUT, DUREEAMORT, MTAMORT) VALUES ({id}, 'Lit', 0, '2024-01-01', 5, 1000)");
-        int etat = App.Id("INSERT INTO ETATCPTA (LIBELLE) VALUES ('Bilan')");
+        int etat = Assert.Single(await App.Get<List<EtatCpta>>("/api/lmnp/etat/list"), e => e.libelle == "Bilan").idetatcpta;
         var rubrique = await App.Post<RubriqueEtatCpta>("/api/lmnp/rubrique/save", new RubriqueEtatCpta { idetatcpta = etat, libelle = "Clients", nuordre = 1, cdcumul = "N" });
         var total = await App.Post<RubriqueEtatCpta>("/api/lmnp/rubrique/save", new RubriqueEtatCpta { idetatcpta = etat, libelle = "Total", nuordre = 2, cdcumul = "O" });
         await App.Post($"/api/lmnp/rubrique/detail/{account}", rubrique);
@@ -123,7 +123,6 @@ public class LmnpTests
         Assert.Equal(new DateTime(2025, 12, 31), ledger[2].dtecriture);
         Assert.Equal((1000.0, 400.0, 600.0), (balance.mtdebit, balance.mtcredit, balance.solde));
         Assert.Equal(new[] { ("Clients", -600.0), ("Total", -600.0) }, statement.Select(s => (s.libellerubrique, s.montant)));
-        Assert.Contains(await App.Get<List<EtatCpta>>("/api/lmnp/etat/list"), e => e.idetatcpta == etat);
         Assert.Equal(Enumerable.Range(2024, DateTime.Now.Year - 2022), await App.Get<List<int>>($"/api/lmnp/etat/annees/{id}"));
     }
 

@@ -98,13 +98,11 @@ public class LocationTests
     [Fact]
     public async Task New_lease_lists_lengths_terms_and_usages()
     {
-        App.Sql("INSERT INTO DUREECONTRAT (LIBELLE) VALUES ('3 ans'); INSERT INTO MODALITERGLT (LIBELLE) VALUES ('Virement'); INSERT INTO USAGELOCAUX (LIBELLE) VALUES ('Habitation')");
-
         var lists = await App.Get<NouveauBailRequest>("/api/locataire/nouveaubail");
 
         Assert.Contains(lists.listdureecontrat, d => d.libelle == "3 ans");
         Assert.Contains(lists.listmodalitereglement, m => m.libelle == "Virement");
-        Assert.Contains(lists.listusagelocaux, u => u.libelle == "Habitation");
+        Assert.Contains(lists.listusagelocaux, u => u.libelle == "Habitation principale");
     }
 
     [Fact]

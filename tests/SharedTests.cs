@@ -13,11 +13,9 @@ public class SharedTests
     [Fact]
     public async Task Civilite_lists_the_rows_of_CIVILITE()
     {
-        int id = App.Id("INSERT INTO CIVILITE (LIBELLECOURT, LIBELLELONG) VALUES ('Dr', 'Docteur')");
-
         var list = await App.Get<List<Civilite>>("/Civilite");
 
-        Assert.Contains(list, c => c.civilite == id && c.libellecourt == "Dr" && c.libellelong == "Docteur");
+        Assert.Equal(new[] { (1, "M.", "Monsieur"), (2, "Mme", "Madame") }, list.Select(c => (c.civilite, c.libellecourt, c.libellelong)));
     }
 
     [Fact]
