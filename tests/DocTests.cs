@@ -56,6 +56,10 @@ public class DocTests
         Assert.Equal(new[] { "ADRESSE", "MOISANNEE", "TEXTE", "DTPAIEMENT", "MTLOYER", "MTCHARGES", "LOYERCC", "DATEDUJOUR" }, fields.Select(f => f.name));
         var adresse = fields[0];
         Assert.Equal((60f, 740f, 240f, 60f), (adresse.left, adresse.top, adresse.width, adresse.height));
+        var noForm = "%PDF-1.4\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj\n2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj\n"
+            + "3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 200 200]>>endobj\ntrailer<</Root 1 0 R>>\n%%EOF";
+        int plain = await Upload(System.Text.Encoding.ASCII.GetBytes(noForm), "plain.pdf", id, idlocataire);
+        Assert.Empty(await App.Get<List<PdfField>>($"/api/doc/pdffields/{plain}"));
     }
 
     [Fact]
@@ -81,6 +85,14 @@ public class DocTests
         Assert.Contains("M. Quittance Paul", text);
         Assert.Contains("huit cent douze euros", text);
         Assert.Matches(@"\b812,00(?!\d)", text);
+
+        // A receipt that can't be built, here for want of a charges line, fails the validation.
+        var (other, tenant) = await LocationTests.Rental("SansCharges");
+        App.Sql($"DELETE FROM LOCTYPPAIEMENT WHERE IDLOCATION = {other} AND IDTYPPAIEMENT = 24");
+        App.Sql($"UPDATE MTPAIEMENT SET DTDEBUT = '2026-10-01' WHERE IDLOCATION = {other}");
+        (due.idlocation, due.idlocataire, due.mtpaiement, due.mtecheance) = (other, tenant, 700, 700);
+        Assert.False((await App.Client.PostAsJsonAsync("/api/finances/echeancier/valid", due)).IsSuccessStatusCode);
+        Assert.Equal(0L, App.Sql($"SELECT COUNT(*) FROM QUITTANCE WHERE IDLOCATAIRE = {tenant}"));
     }
 
     [Fact]

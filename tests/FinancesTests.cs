@@ -45,6 +45,12 @@ public class FinancesTests
             idcptebq = idcptebq, mtemprunt = 1200, duree = 12, txemprunt = 12, dtpremech = new DateTime(2025, 1, 10)
         });
         await App.Post("/api/finances/emprunt/locations/save", new[] { new LocEmprunt { idlocation = id, idemprunt = loan.idemprunt, txrepart = 100 } });
+        App.Sql($"INSERT INTO LOCTYPPAIEMENT VALUES (27, 26, {id}), (28, 26, {id})");
+        var owed = async (string date) => (await App.Get<List<EcheancierDTO>>($"/api/finances/echeancier/detail?date={date}&idlocation={id}&idtyppaiement=26")).Select(d => (d.idtyppaiement, d.mtpaiement)).Order();
+        Assert.Equal(new[] { (27, 94.62m), (28, 12m) }, await owed("2025-01-10"));
+        await App.Post("/api/finances/echeancier/valid", new EcheancierDTO { date = new DateTime(2025, 1, 10), idtyppaiement = 27, idlocation = id, idemprunt = loan.idemprunt, mtpaiement = 94.62m });
+        Assert.Equal(new[] { (27, 0m), (28, 12m) }, await owed("2025-01-10"));
+        Assert.Equal(new[] { (27, 95.56m), (28, 11.05m) }, await owed("2025-02-10"));
 
         var listed = (await App.Get<List<EmpruntDto>>("/api/finances/emprunt/list")).Single(e => e.idemprunt == loan.idemprunt);
         var schedule = await App.Get<List<Mensualite>>($"/api/finances/emprunt/echeancier/{loan.idemprunt}");
@@ -119,7 +125,7 @@ public class FinancesTests
     [Fact]
     public async Task CAF_statements_are_saved_with_their_payments_and_listed()
     {
-        var (_, idlocataire) = await LocationTests.Rental("Caf");
+        var (id, idlocataire) = await LocationTests.Rental("Caf");
 
         var saved = await App.Post<ReleveCafDto>("/api/finances/relevecaf/save", new ReleveCafDto
         {
@@ -132,6 +138,7 @@ public class FinancesTests
         Assert.Equal((250m, 1), (listed.mtreleve, listed.nblignes));
         Assert.Equal(saved.listPaiementReleveCaf[0].idpaiement, Assert.Single(listed.listPaiementReleveCaf).idpaiement);
         Assert.Equal(1, App.Id($"SELECT IDPAYEUR FROM PAIEMENT WHERE IDPAIEMENT = {saved.listPaiementReleveCaf[0].idpaiement}"));
+        Assert.Equal(id, App.Id($"SELECT IDLOCATION FROM PAIEMENT WHERE IDPAIEMENT = {saved.listPaiementReleveCaf[0].idpaiement}"));
         Assert.Contains(await App.Get<List<LocataireReleveCaf>>("/api/finances/relevecaf/locataires"), l => l.idlocataire == idlocataire && l.libellemnemo == "Dernier relevé");
     }
 
@@ -172,5 +179,7 @@ public class FinancesTests
         Assert.Equal(new[] { ("2079/01", 1000m), ("2080/01", 310m) }, cash.Select(c => (c.date, c.montant)));
         Assert.Equal(new[] { ("207901", 1000m), ("208001", 1310m), ("208002", 1210m) }, result.Select(r => (r.date, r.montant)));
         Assert.Equal(new[] { ("2079", 1000m, 0.0), ("2080", 1210m, 10.0) }, van.Select(v => (v.date, v.montant, v.taux)));
+        App.Sql($"UPDATE LOCATION SET MTAPPORT = 25000 WHERE IDLOCATION = {id}");
+        Assert.Equal(25000m, (await App.Get<List<DepensesRecettesChartDto>>($"/api/reporting/depensesrecettes/{id}")).Single(s => s.typpaiement == "Apport").mtpaiement);
     }
 }

@@ -31,6 +31,7 @@ public class LmnpTests
         Assert.Equal(("Mobilier", "Amort"), Assert.Single(await App.Get<List<AmortissementDto>>($"/api/lmnp/amort/list/{id}")) is var a ? (a.libellecomposant, a.libellelocation) : default);
         Assert.Equal(7, mobilier.dureeamort);
         Assert.Equal(6, table.Count);
+        Assert.Equal("2025-12-31", table[1].dtfin);
         Assert.Equal(1000m * 183 / 360 / 5, table[0].dotation, 6);
         Assert.All(table.Skip(1).SkipLast(1), row => Assert.Equal(200m, row.dotation));
         Assert.Equal(0m, table[5].vncfin);
@@ -91,8 +92,16 @@ public class LmnpTests
         Assert.Equal("Parking", Assert.Single(await App.Get<List<RglCptaDto>>($"/api/lmnp/rglcpta/list/{id}/{group}")).libelletyppaiement);
         Assert.Empty(await App.Get<List<RglCptaDto>>($"/api/lmnp/rglcpta/list/{id}/45"));
         // The rent of 700 scheduled each month of 2026, posted by the rule.
+        // Another property's rule on the same account posts only that property's 100 a month, and
+        // paid amounts of every property are posted by their 'N' rules.
+        int other = await Property("Regles2");
+        App.Sql($"INSERT INTO LOCTYPPAIEMENT VALUES ({detail}, {group}, {other})");
+        App.Sql($"INSERT INTO MTPAIEMENT (IDTYPPAIEMENT, IDLOCATION, DTDEBUT, PCITE, JOURECH, MTPAIEMENT) VALUES ({detail}, {other}, '2026-01-01', 'M', 1, 100)");
+        App.Sql($"INSERT INTO PAIEMENT (IDLOCATION, IDTYPPAIEMENT, MTPAIEMENT) VALUES ({other}, {detail}, 300)");
+        await App.Post<RglCpta>("/api/lmnp/rglcpta/save", new RglCpta { idlocation = other, idtyppaiement = group, idtyppaiementdetail = detail, sens = "D", idcptecpta = account, cdengagement = "O" });
+        await App.Post<RglCpta>("/api/lmnp/rglcpta/save", new RglCpta { idlocation = other, idtyppaiement = group, idtyppaiementdetail = detail, sens = "C", idcptecpta = account, cdengagement = "N" });
         var balance = Assert.Single(await App.Get<List<BalanceCptaDto>>("/api/lmnp/rglcpta/balance"), b => b.nucpte == 512100);
-        Assert.Equal((8400.0, 0.0, 8400.0), (balance.mtdebit, balance.mtcredit, balance.solde));
+        Assert.Equal((9600.0, 300.0, 9300.0), (balance.mtdebit, balance.mtcredit, balance.solde));
     }
 
     [Fact]
@@ -115,8 +124,17 @@ public class LmnpTests
         int line = App.Id($"SELECT IDPARAMRUBRIQETATCPTA FROM PARAMRUBRIQETATCPTA WHERE IDRUBRIQUE = {rubrique.idrubrique}");
         await App.Post("/api/lmnp/rubrique/param/update", new ParamRubriqEtatCpta { idparamrubriqetatcpta = line, idrubrique = rubrique.idrubrique, idcptecpta = account, debit = 1, credit = 1, coefmulti = -1 });
 
+        // Another property's scheduled detail type, posted to its own account.
+        int other = await Property("Etat2");
+        int otherAccount = await App.Post<int>("/api/lmnp/cptecpta/save", new CpteCpta { nucpte = 411900, libelle = "Clients autres" });
+        App.Sql($"INSERT INTO LOCTYPPAIEMENT VALUES (22, 22, {other}), (23, 22, {other})");
+        App.Sql($"INSERT INTO RGLCPTA (IDLOCATION, IDTYPPAIEMENT, IDTYPPAIEMENTDETAIL, SENS, IDCPTECPTA, CDENGAGEMENT) VALUES ({other}, 22, 23, 'C', {otherAccount}, 'O')");
+        App.Sql($"INSERT INTO MTPAIEMENT (IDTYPPAIEMENT, IDLOCATION, DTDEBUT, PCITE, JOURECH, MTPAIEMENT) VALUES (23, {other}, '2025-01-01', 'M', 1, 50)");
+
         var ledger = await App.Get<List<GrandLivreDto>>($"/api/lmnp/etat/grandlivre/{id}/2025");
-        var balance = Assert.Single(await App.Get<List<BalanceCptaDto>>($"/api/lmnp/etat/balance/{id}/2025"), b => b.nucpte == 411000);
+        var balances = await App.Get<List<BalanceCptaDto>>($"/api/lmnp/etat/balance/{id}/2025");
+        var balance = Assert.Single(balances, b => b.nucpte == 411000);
+        Assert.DoesNotContain(balances, b => b.nucpte == 411900);
         var statement = await App.Get<List<EtatCptaDto>>($"/api/lmnp/etat/resultat/{etat}/{id}/2025");
 
         Assert.Equal(new[] { (411000, "D", 1000.0), (411000, "C", 400.0), (681100, "D", 200.0) }, ledger.Select(l => (l.nucpte, l.sens, l.mtecriture)));

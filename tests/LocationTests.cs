@@ -63,7 +63,9 @@ public class LocationTests
         Assert.Equal(new[] { idlocataire, gone }, (await App.Get<List<Locataire>>($"/api/locataire/list/{id}")).Select(l => l.idlocataire));
         Assert.Contains(await App.Get<List<Locataire>>("/api/locataire/list/0"), l => l.idlocataire == idlocataire);
         Assert.Equal("Bail", Assert.Single(await App.Get<List<DocTypDoc>>($"/api/locataire/docbail/{idlocataire}")).libelletypdoc);
-        Assert.Contains(await App.Get<List<Locataire>>("/api/locataire/presents?date=2026-01-01"), l => l.idlocataire == gone);
+        var presents = await App.Get<List<Locataire>>("/api/locataire/presents?date=2026-01-01");
+        Assert.Contains(presents, l => l.idlocataire == idlocataire);
+        Assert.DoesNotContain(presents, l => l.idlocataire == gone);
 
         await App.Delete($"/api/locataire/delete/{gone}");
         Assert.Single(await App.Get<List<Locataire>>($"/api/locataire/list/{id}"));

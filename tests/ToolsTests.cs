@@ -48,6 +48,8 @@ public class ToolsTests
         }
 
         Assert.Matches(new Regex("href=\"http://localhost:5000/choosepassword\\?id=[0-9a-f]{8}-[0-9a-f-]{27}\""), mail);
+        Assert.Contains("?id=" + App.Sql("SELECT PASSWORD FROM USER WHERE LOGIN = 'Courriel@example.org'") + "\"", mail);
+        Assert.False((await App.Client.PostAsJsonAsync("/api/send-email", "pas une adresse")).IsSuccessStatusCode);
         Assert.Equal(idlocataire, App.Id("SELECT IDLOCATAIRE FROM USER WHERE LOGIN = 'Courriel@example.org'"));
         Assert.Equal("Courriel", App.Sql("SELECT NOM FROM USER WHERE LOGIN = 'Courriel@example.org'"));
         Assert.Equal(0L, App.Sql("SELECT COUNT(*) FROM USER WHERE LOGIN = 'jumeaux@example.org'"));
@@ -81,6 +83,9 @@ public class ToolsTests
         Assert.True(deleted);
         Assert.False(File.Exists(Path.Combine(stubs, "carddav/Carnet_19800305.vcard")));
         Assert.Equal("", App.Sql($"SELECT VCARDNAME FROM LOCATAIRE WHERE IDLOCATAIRE = {idlocataire}"));
+        File.WriteAllText(Path.Combine(stubs, "carddav/Autre.vcard"), "BEGIN:VCARD");
+        Assert.False(await (await App.Client.DeleteAsync($"/api/tools/nextcloud/contact/{idlocataire}")).Content.ReadFromJsonAsync<bool>());
+        Assert.True(File.Exists(Path.Combine(stubs, "carddav/Autre.vcard")));
         App.Sql($"UPDATE LOCATAIRE SET VCARDNAME = 'Carnet_19800305.vcard' WHERE IDLOCATAIRE = {idlocataire}");
         Assert.False(await (await App.Client.DeleteAsync($"/api/tools/nextcloud/contact/{idlocataire}")).Content.ReadFromJsonAsync<bool>());
     }

@@ -1,5 +1,6 @@
 """Stand-in for the NextCloud address book (CardDAV): PUT stores the body under the last segment
-of the path in the folder STORE, GET answers it, DELETE removes it (404 where there is none).
+of the path in the folder STORE, GET answers it, DELETE removes it (404 where there is none); a
+DELETE of the address book itself removes every card, as WebDAV deletes a collection with its members.
 Requests without the Basic credentials that NextCloudService sends are refused with 401.
 Usage: server.py PORT STORE"""
 import base64
@@ -48,7 +49,11 @@ class Handler(BaseHTTPRequestHandler):
     def do_DELETE(self):
         path = self.card()
         if path:
-            if os.path.isfile(path):
+            if os.path.isdir(path):
+                for name in os.listdir(path):
+                    os.remove(os.path.join(path, name))
+                self.answer(204)
+            elif os.path.isfile(path):
                 os.remove(path)
                 self.answer(204)
             else:

@@ -18,8 +18,15 @@ namespace iText.Forms
             fields = document.stamper?.AcroFields ?? document.reader.reader.AcroFields;
         }
 
-        public static PdfAcroForm GetAcroForm(PdfDocument document, bool createIfNotExist)
+        /// <summary>
+        /// Null when the PDF has no form and createIfNotExist is false.
+        /// </summary>
+        public static PdfAcroForm? GetAcroForm(PdfDocument document, bool createIfNotExist)
         {
+            if (!createIfNotExist && document.reader.reader.AcroForm == null)
+            {
+                return null;
+            }
             return document.acroForm ??= new PdfAcroForm(document);
         }
 

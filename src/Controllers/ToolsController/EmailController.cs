@@ -18,9 +18,9 @@ public class EmailController: ControllerBase
     [AllowAnonymous]
     [HttpPost]
     [Route("/api/send-email")]
-    public bool sendEmail([FromBody] string email)
+    public async Task<bool> sendEmail([FromBody] string email)
     {
-        emailService.sendEmail(email);
+        await emailService.sendEmail(email);
         return true;
     }
 }

@@ -34,6 +34,10 @@ public class PdfDoc : Doc
     {
         PdfDocument pdfDocument =  new PdfDocument(pdfReader);
         PdfAcroForm acroform = PdfAcroForm.GetAcroForm(pdfDocument, false);
+        if (acroform == null)
+        {
+            return this;
+        }
 
         foreach (var field in acroform.GetAllFormFields())
         {

@@ -26,9 +26,9 @@ namespace Locations_api.Repositories.FinancesRepositories
             facture.idfacture = facture.idfacture == 0 ? myDbT.getAutoincrement("FACTURE") : facture.idfacture;
 
             string sql = " INSERT INTO FACTURE "
-                        + " (IDFACTURE, IDLOCATION, DATE, ENSEIGNE, MTFACTURE,  MTFACTUREREEL, SCAN, IDDOC, NUFACT)"
+                        + " (IDFACTURE, IDLOCATION, DATE, ENSEIGNE, MTFACTURE,  MTFACTUREREEL, MTFRSLIVR, SCAN, IDDOC, NUFACT)"
 
-                        + " VALUES (@idfacture, @idlocation, @date, @enseigne, @mtfacture, @mtfacturereel, @scan, @iddoc, @nufact) "
+                        + " VALUES (@idfacture, @idlocation, @date, @enseigne, @mtfacture, @mtfacturereel, @mtfrslivr, @scan, @iddoc, @nufact) "
 
                         + " ON DUPLICATE KEY UPDATE "
                         + " DATE = @date, "

@@ -16,7 +16,8 @@ namespace Locations_api.Repositories.FinancesRepositories {
         /// </summary>
         public List<EcheancierDTO> getDetailEcheancier(EcheancierDTO echeancier) {
             // Regular amounts come from MTPAIEMENT expanded over the year sequence and PCITE
-            // months; loan lines (origin type 26) are computed from EMPRUNT in the UNION branch.
+            // months; loan lines (origin type 26) are computed from EMPRUNT in the UNION branch,
+            // their cumul summing the loan's instalments of that type in VIEW_ECHEANCIER since DTPREMECH.
             // MTPAIEMENT is the part of the period amount not yet covered by payments, capped at
             // the period amount: with mtp 500, cumul 1500 and 1200 already paid, it is LEAST(500,
             // 300) = 300.
@@ -53,7 +54,9 @@ namespace Locations_api.Repositories.FinancesRepositories {
                                                     WHEN LOCTYPPAIEMENT.IDTYPPAIEMENT = 28 THEN CAST(ROUND(((MTEMPRUNT*TXEMPRUNT/1200)/(1-POWER(1+TXEMPRUNT/1200, -DUREE))*(1-POWER((1+TXEMPRUNT/1200), -(DUREE-TIMESTAMPDIFF(MONTH, DTPREMECH, STR_TO_DATE(CONCAT(DAY(EMPRUNT.DTPREMECH), ',', LPAD(MOIS.IDMOIS, 2, '0'), ',', ANNEE.seq), '%d,%m,%Y')))))/(TXEMPRUNT/1200))*(TXEMPRUNT/1200), 6)  AS DECIMAL(8,2))
                                                     WHEN LOCTYPPAIEMENT.IDTYPPAIEMENT = 29 THEN CAST(((MTEMPRUNT*TXEMPRUNT/1200)/(1-POWER(1+TXEMPRUNT/1200, -DUREE))*(1-POWER((1+TXEMPRUNT/1200), -(DUREE-TIMESTAMPDIFF(MONTH, DTPREMECH, STR_TO_DATE(CONCAT(DAY(EMPRUNT.DTPREMECH), ',', LPAD(MOIS.IDMOIS, 2, '0'), ',', ANNEE.seq), '%d,%m,%Y')))))/(TXEMPRUNT/1200))*(TXASS/1200) AS DECIMAL(8,2))
                                                     ELSE 0
-                                                END, 0
+                                                END,
+                                                (SELECT SUM(w.mtp) FROM VIEW_ECHEANCIER w WHERE w.idemprunt = EMPRUNT.IDEMPRUNT AND w.idlocation = LOCTYPPAIEMENT.IDLOCATION
+                                                    AND w.idtyppaiement = LOCTYPPAIEMENT.IDTYPPAIEMENT AND STR_TO_DATE(w.dt1, '%Y%m%d') BETWEEN EMPRUNT.DTPREMECH AND @dtpaiement)
                                         FROM EMPRUNT, LOCEMPRUNT, TYPPAIEMENT, LOCTYPPAIEMENT, seq_2015_to_2026 ANNEE, MOIS
                                         WHERE LOCTYPPAIEMENT.IDTYPPAIEMENTORIG = 26
                                         AND LOCTYPPAIEMENT.IDLOCATION = @idlocation

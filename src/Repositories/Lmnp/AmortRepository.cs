@@ -26,7 +26,7 @@ namespace Locations_api.Repositories.Lmnp
                             SELECT 	'y',
                                     vncfin,
                                     DATE_FORMAT(DATE_ADD(nrows.dtdebut,INTERVAL 1 YEAR),'%Y-01-01'), 
-                                    LAST_DAY(DATE_ADD(nrows.dtdebut,INTERVAL 1 YEAR)), 
+                                    DATE_FORMAT(DATE_ADD(nrows.dtdebut,INTERVAL 1 YEAR),'%Y-12-31'), 
                                     AMORT.MTAMORT/AMORT.DUREEAMORT,
                                     vncfin - AMORT.MTAMORT/AMORT.DUREEAMORT
                             FROM AMORT, nrows

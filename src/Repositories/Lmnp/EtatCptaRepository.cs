@@ -176,7 +176,7 @@ namespace Locations_api.Repositories.Lmnp
                                             nrows.idamort,
                                         vncfin,
                                         DATE_FORMAT(DATE_ADD(nrows.dtdebut,INTERVAL 1 YEAR),'%Y-01-01'), 
-                                        LAST_DAY(DATE_ADD(nrows.dtdebut,INTERVAL 1 YEAR)), 
+                                        DATE_FORMAT(DATE_ADD(nrows.dtdebut,INTERVAL 1 YEAR),'%Y-12-31'), 
                                         AMORT.MTAMORT/AMORT.DUREEAMORT,
                                         vncfin - AMORT.MTAMORT/AMORT.DUREEAMORT,
                                         AMORT.IDLOCATION
@@ -240,6 +240,7 @@ namespace Locations_api.Repositories.Lmnp
                     " + String.Format(innerSql, annee) + @"   ) tmp
                         WHERE tmp.idtyppaiementorig = RGLCPTA.IDTYPPAIEMENT
                         AND RGLCPTA.IDLOCATION = tmp.idlocation
+                        AND tmp.idlocation = @idLocation
                         AND tmp.idtyppaiement = RGLCPTA.IDTYPPAIEMENTDETAIL
                         AND tmp.cdengagement = RGLCPTA.CDENGAGEMENT
                         AND RGLCPTA.IDCPTECPTA = CPTECPTA.IDCPTECPTA
@@ -268,6 +269,7 @@ namespace Locations_api.Repositories.Lmnp
                             SELECT nrows.nuordre + 1, P.IDRUBRIQUE, 0, P.IDRUBRIQUE2
                             FROM RUBRIQUEETATCPTA, PARAMRUBRIQETATCPTA P, nrows
                             WHERE P.IDRUBRIQUE2 = nrows.IDRUBRIQUE
+                            AND RUBRIQUEETATCPTA.IDRUBRIQUE = P.IDRUBRIQUE
                         )
                         SELECT  nrows.idrubrique, idcptecpta, idrubrique2, RUBRIQUE.LIBELLE libellerubrique
                         FROM RUBRIQUE, nrows

@@ -48,7 +48,7 @@ namespace Locations_api.Repositories.LocataireRepositories
             String sql = " " +
                             "SELECT * \r\n" +
                             "FROM LOCATAIRE\r\n" +
-                            "WHERE DTFIN < @date\r\n" +
+                            "WHERE @date BETWEEN DTDEBUT AND IFNULL(DTFIN, '9999-12-31')\r\n" +
                         "";
             myDbT.addParameter("@date", date);
             return myDbT.getList<Locataire>(sql);

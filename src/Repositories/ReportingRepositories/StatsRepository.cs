@@ -26,7 +26,7 @@ namespace Locations_api.Repositories.ReportingRepositories
                          " FROM FACTURE " +
                          " WHERE IDLOCATION = @idlocation " +
                          " UNION ALL " +
-                         " SELECT CAST(MTAPPORT as DECIMAL(6, 2)), 'Apport', '#555555', -1 FROM LOCATION " +
+                         " SELECT CAST(MTAPPORT as DECIMAL(12, 2)), 'Apport', '#555555', -1 FROM LOCATION " +
                          " WHERE IDLOCATION = @idlocation";
             myDb.addParameter("@idlocation", idLocation);
 

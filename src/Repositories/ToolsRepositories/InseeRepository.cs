@@ -18,7 +18,7 @@ namespace Locations_api.Repositories.ToolsRepositories
 
         public async Task<IndiceIrl> getLastIrl()
         {
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             String content = await client.GetStringAsync(configuration["InseeIrlUrl"]);
 
             XmlDocument doc = new XmlDocument();

@@ -91,7 +91,7 @@ public class DocService
             dtdoc = docDto.date
         };
 
-        Stream stream = File.Create(DocRootPath + "/" + strPath + strFileName);
+        using Stream stream = File.Create(DocRootPath + "/" + strPath + strFileName);
         docDto.file.CopyTo(stream);
         stream.Close();
 

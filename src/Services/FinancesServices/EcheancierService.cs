@@ -40,8 +40,8 @@ namespace Locations_api.Services.FinancesServices
         public void validEcheance(EcheancierDTO echeance)
         {
             _paiementRepository.validEcheance(echeance);
-            // Errors while building receipts are caught inside createQuittance, so they do not
-            // undo the validation.
+            // Errors while building receipts are thrown by createQuittance after the validation,
+            // which they do not undo.
             quittanceService.createQuittance(echeance);
         }
     }

@@ -1,6 +1,7 @@
 using Locations_api.Dtos.FinancesDtos;
 using Locations_api.Models.Finances;
 using Locations_api.Repositories.FinancesRepositories;
+using Locations_api.Repositories.LocataireRepositories;
 using Locations_api.Shared;
 
 namespace Locations_api.Services.FinancesServices;
@@ -11,13 +12,15 @@ public class ReleveCafService
     private readonly ReleveCafRepository releveCafRepository;
     private readonly PaiementRepository paiementRepository;
     private readonly PaiementReleveCafRepository paiementReleveCafRepository;
+    private readonly LocataireRepository locataireRepository;
 
     public ReleveCafService(ReleveCafRepository releveCafRepository, PaiementRepository paiementRepository,
-        PaiementReleveCafRepository paiementReleveCafRepository)
+        PaiementReleveCafRepository paiementReleveCafRepository, LocataireRepository locataireRepository)
     {
         this.releveCafRepository = releveCafRepository;
         this.paiementRepository = paiementRepository;
         this.paiementReleveCafRepository = paiementReleveCafRepository;
+        this.locataireRepository = locataireRepository;
     }
     
 
@@ -45,8 +48,8 @@ public class ReleveCafService
             Paiement p = new Paiement()
             {
                 idpaiement = paiementReleveCafDto.idpaiement,
-                idlocation = 1,
-                idlocationgrp = 1,
+                idlocation = locataireRepository.getObject(paiementReleveCafDto.idlocataire).idlocation,
+                idlocationgrp = 0,
                 idemprunt = default,
                 idlocataire = paiementReleveCafDto.idlocataire,
                 idtyppaiement = 22,

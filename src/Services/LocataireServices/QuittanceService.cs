@@ -43,20 +43,22 @@ namespace Locations_api.Services.LocataireServices
         /// <summary>
         /// Only echeances of payment type 22 produce receipts. Each pending receipt of the tenant
         /// yields one PDF document and one Quittance row. The echeance passed in is modified here,
-        /// so its date ends up as the period of the last receipt handled.
+        /// so its date ends up as the period of the last receipt handled. Once every receipt has
+        /// been tried, the failures are thrown together.
         /// </summary>
         public void createQuittance(Dtos.FinancesDtos.EcheancierDTO echeance)
         {
             if (echeance.idtyppaiement == 22)
             {
                 var listQuit = quittanceRepository.getListQuittanceToCreate(echeance.idlocataire);
+                var errors = new List<Exception>();
                 listQuit.ForEach(quit =>
                 {
                     try
                     {
                         // periode must print as eight digits in yyyyMMdd form, or ParseExact
-                        // throws and the catch moves on to the next receipt. The parsed date
-                        // drives the detail lookup, file name, text and period below.
+                        // throws and the catch keeps the error and moves on to the next receipt.
+                        // The parsed date drives the detail lookup, file name, text and period below.
                         echeance.date = DateTime.ParseExact(quit.periode.ToString(), "yyyyMMdd", CultureInfo.InvariantCulture);
                         List<EcheancierDTO> details = this.paiementRepository.getDetailEcheancier(echeance);
                         // Template document with version 1 and type 6. When none exists, the
@@ -95,12 +97,13 @@ namespace Locations_api.Services.LocataireServices
                         string replacement = "";
                         Regex rgx = new Regex(pattern);
                         string result = rgx.Replace(hash["TEXTE"], replacement);
+                        hash["TEXTE"] = result;
                         
                         hash["DTPAIEMENT"] = echeance.date.ToString("dd/MM/yyyy");
                         hash["DATEDUJOUR"] = DateTime.Now.ToString("dd/MM/yyyy");
                         // First throws when the details have no row of type 23, or of type 24 on
                         // the next line. That receipt is then skipped without any document being
-                        // stored.
+                        // stored, and its error thrown at the end.
                         hash["MTLOYER"] = details.First(det => det.idtyppaiement == 23).mtpaiement.ToString();
                         hash["MTCHARGES"] = details.First(det => det.idtyppaiement == 24).mtpaiement.ToString();
                         hash["LOYERCC"] = echeance.mtecheance.ToString("F2");
@@ -134,8 +137,13 @@ namespace Locations_api.Services.LocataireServices
                     }
                     catch (Exception e)
                     {
+                        errors.Add(e);
                     }
                 });
+                if (errors.Count > 0)
+                {
+                    throw new AggregateException(errors);
+                }
             }
         }
 

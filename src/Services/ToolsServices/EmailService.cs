@@ -26,7 +26,7 @@ public class EmailService
 
     /// <summary>
     /// Mails a confirmation link to the given address, then creates a user only when exactly one
-    /// tenant has that email.
+    /// tenant has that email, with the link's id as its password until one is chosen.
     /// </summary>
     public async Task sendEmail(string to)
     {
@@ -42,6 +42,8 @@ public class EmailService
         var username = smtpSection["Username"];
         var password = smtpSection["Password"]; // Stocker ce mot de passe de manière sécurisée (ex : User Secrets)
 
+        var id = Guid.NewGuid().ToString();
+
         // Configurer le client SMTP
         using (var client = new SmtpClient(server, port))
         {
@@ -54,7 +56,7 @@ public class EmailService
                 From = new MailAddress(senderEmail, senderName),
                 Subject = "Confirmation de votre adresse email",
                 Body = "<a href=\"" + _configuration.GetValue<string>("DnsName") + "/choosepassword?id=" 
-                    + Guid.NewGuid().ToString() + "\">Valider mon adresse email</a>",
+                    + id + "\">Valider mon adresse email</a>",
                 IsBodyHtml = true
             };
             // The recipient must be a well-formed address, or adding it throws before anything is
@@ -77,6 +79,7 @@ public class EmailService
                 var us = new User {
                     idlocataire = locataires.First().idlocataire,
                     login = locataires.First().email,
+                    password = id,
                     nom = locataires.First().nom,
                     prenom = locataires.First().prenom
                 };

@@ -50,7 +50,7 @@ public class NextCloudService {
 
         var handler = new HttpClientHandler();
 
-        HttpClient client = new HttpClient(handler);
+        using HttpClient client = new HttpClient(handler);
 
         // Construire la requête PUT
         var request = new HttpRequestMessage(new HttpMethod("PUT"), 
@@ -85,15 +85,19 @@ public class NextCloudService {
 
     /// <summary>
     /// Deletes the tenant's vCard by its stored vcardname. Returns true only when the server
-    /// reports success.
+    /// reports success, false at once when the tenant has no vcardname.
     /// </summary>
     public async Task<bool> DeleteContact(Locataire locataire){
+        if (string.IsNullOrEmpty(locataire.vcardname))
+        {
+            return false;
+        }
 
         string credentials = Convert.ToBase64String(Encoding.ASCII.GetBytes("contactsuser:CHANGE_ME_PASSWORD"));
 
         var handler = new HttpClientHandler();
 
-        HttpClient client = new HttpClient(handler);
+        using HttpClient client = new HttpClient(handler);
 
         // Construire la requête DELETE
         var request = new HttpRequestMessage(new HttpMethod("DELETE"), 
