@@ -18,7 +18,7 @@ public class ToolsTests
     {
         for (int i = 0; i < 50; i++)
         {
-            var mail = Directory.GetFiles(Path.Combine(stubs, "mail/new")).Select(File.ReadAllText)
+            var mail = Directory.GetFiles(Path.Combine(stubs, "mail/new")).OrderByDescending(File.GetLastWriteTimeUtc).Select(File.ReadAllText)
                 .FirstOrDefault(m => m.Contains("X-RcptTo: " + to));
             if (mail != null)
             {
