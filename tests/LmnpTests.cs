@@ -91,7 +91,6 @@ public class LmnpTests
         Assert.Equal(kept.idrglcpta, Assert.Single(await App.Get<List<RglCptaDto>>($"/api/lmnp/rglcpta/list/{id}")).idrglcpta);
         Assert.Equal("Parking", Assert.Single(await App.Get<List<RglCptaDto>>($"/api/lmnp/rglcpta/list/{id}/{group}")).libelletyppaiement);
         Assert.Empty(await App.Get<List<RglCptaDto>>($"/api/lmnp/rglcpta/list/{id}/45"));
-        // The rent of 700 scheduled each month of 2026, posted by the rule.
         // Another property's rule on the same account posts only that property's 100 a month, and
         // paid amounts of every property are posted by their 'N' rules.
         int other = await Property("Regles2");
@@ -100,6 +99,7 @@ public class LmnpTests
         App.Sql($"INSERT INTO PAIEMENT (IDLOCATION, IDTYPPAIEMENT, MTPAIEMENT) VALUES ({other}, {detail}, 300)");
         await App.Post<RglCpta>("/api/lmnp/rglcpta/save", new RglCpta { idlocation = other, idtyppaiement = group, idtyppaiementdetail = detail, sens = "D", idcptecpta = account, cdengagement = "O" });
         await App.Post<RglCpta>("/api/lmnp/rglcpta/save", new RglCpta { idlocation = other, idtyppaiement = group, idtyppaiementdetail = detail, sens = "C", idcptecpta = account, cdengagement = "N" });
+        // The rent of 700 scheduled each month of 2026, posted by the rule, and the other property's 100.
         var balance = Assert.Single(await App.Get<List<BalanceCptaDto>>("/api/lmnp/rglcpta/balance"), b => b.nucpte == 512100);
         Assert.Equal((9600.0, 300.0, 9300.0), (balance.mtdebit, balance.mtcredit, balance.solde));
     }

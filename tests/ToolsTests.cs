@@ -42,10 +42,6 @@ public class ToolsTests
         await App.Post("/api/send-email", "Courriel@example.org");
         string mail = await Mail("Courriel@example.org");
         await Mail("jumeaux@example.org");
-        for (int i = 0; i < 50 && App.Sql("SELECT NOM FROM USER WHERE LOGIN = 'Courriel@example.org'") == null; i++)
-        {
-            await Task.Delay(200);
-        }
 
         Assert.Matches(new Regex("href=\"http://localhost:5000/choosepassword\\?id=[0-9a-f]{8}-[0-9a-f-]{27}\""), mail);
         Assert.Contains("?id=" + App.Sql("SELECT PASSWORD FROM USER WHERE LOGIN = 'Courriel@example.org'") + "\"", mail);
