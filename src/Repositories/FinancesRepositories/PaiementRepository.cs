@@ -87,17 +87,17 @@ namespace Locations_api.Repositories.FinancesRepositories {
                         ";
             // Both @idtyppaiementorig and @idtyppaiement take the same value; the query filters on
             // the origin type, so callers pass the group type in idtyppaiement.
-            myDbT.addParameter("@idtyppaiementorig", (object) echeancier.idtyppaiement);
+            myDbT.addParameter("@idtyppaiementorig", echeancier.idtyppaiement);
             // The query compares built 'yyyy-MM-dd' strings with this text, so the format must
             // stay zero-padded and ordered year-month-day.
             myDbT.addParameter("@dtpaiement", echeancier.date.ToString("yyyy-MM-dd"));
             // Compared to v.dt1, which is built as yyyyMMdd with no separators.
             myDbT.addParameter("@dtpaiementYMD", echeancier.date.ToString("yyyyMMdd"));
-            myDbT.addParameter("@idlocation", (object) echeancier.idlocation);
+            myDbT.addParameter("@idlocation", echeancier.idlocation);
             // @idlocataire and @idtyppaiement are not referenced in the SQL above; extra
             // parameters are bound but have no effect on the result.
-            myDbT.addParameter("@idlocataire", (object) echeancier.idlocataire);
-            myDbT.addParameter("@idtyppaiement", (object) echeancier.idtyppaiement);
+            myDbT.addParameter("@idlocataire", echeancier.idlocataire);
+            myDbT.addParameter("@idtyppaiement", echeancier.idtyppaiement);
             return myDbT.getList<EcheancierDTO>(sql);
         }
 
@@ -158,7 +158,7 @@ namespace Locations_api.Repositories.FinancesRepositories {
             // map binds the DTO fields to the matching @ names in the SQL; only the id is added by
             // hand, so the DTO must carry every other name used here.
             myDbT.map(echeance);
-            myDbT.addParameter("id", (object) newId);
+            myDbT.addParameter("id", newId);
             myDbT.runSQL(sql);
         }
 
@@ -174,7 +174,7 @@ namespace Locations_api.Repositories.FinancesRepositories {
                         LEFT OUTER JOIN LOCATAIRE ON PAIEMENT.IDLOCATAIRE = LOCATAIRE.IDLOCATAIRE 
                         WHERE PAIEMENT.IDLOCATION = @idlocation 
                      ";
-            myDbT.addParameter("@idlocation", (object) idLocation);
+            myDbT.addParameter("@idlocation", idLocation);
             return myDbT.getList<PaiementDto>(sql);
         }
 

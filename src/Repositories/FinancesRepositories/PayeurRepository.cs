@@ -18,7 +18,7 @@ namespace Locations_api.Repositories.FinancesRepositories {
         /// Passing null asks MyDb for the unfiltered list.
         /// </summary>
         public List<Payeur> getList() {
-            return this.myDb.getList((Payeur) null);
+            return this.myDb.getList(null);
         }
     }
 

@@ -35,7 +35,7 @@ namespace Locations_api.Repositories.FinancesRepositories {
             foreach(var releve in releveCafs) {
                 // The parameter is set again on every pass so each query reads its own statement
                 // id.
-                myDbT.addParameter("@idrelevecaf", (object) releve.idrelevecaf);
+                myDbT.addParameter("@idrelevecaf", releve.idrelevecaf);
                 releve.listPaiementReleveCaf = this.myDbT.getList<PaiementReleveCafDto>(sqlListPaiementReleveByIdReleveCaf);
             }
 

@@ -20,7 +20,7 @@ namespace Locations_api.Repositories.FinancesRepositories {
                         WHERE LOCTYPPAIEMENT.IDLOCATION = @idlocation 
                         AND TYPPAIEMENT.IDTYPPAIEMENT = LOCTYPPAIEMENT.IDTYPPAIEMENTORIG 
                     ";
-            myDbT.addParameter("@idlocation", (object) idLocation);
+            myDbT.addParameter("@idlocation", idLocation);
             return myDbT.getList<TypPaiement>(sql);
         }
 

@@ -51,14 +51,14 @@ public class StatsService
         if (apport == 0) {
             apport = 1;
         };
-        var nbMois = (double)0;
+        var nbMois = 0.0;
         var data = statsRepository.getVAN(idLocation, 2016, 2030);
         foreach (var val in data) {
             nbMois++;
             if (val.montant> 0) {
                 // taux = ((montant / apport) to the power 1/n − 1) in percent, where n is the row
                 // position. For example, 1210 against 1000 at n = 2 gives 10.0.
-                val.taux = Math.Round(100.0 * (-1.0 +  (Math.Pow((double)val.montant / (double)apport, (double)1.0 / nbMois))), 1);
+                val.taux = Math.Round(100.0 * (-1.0 +  (Math.Pow((double)val.montant / apport, 1.0 / nbMois))), 1);
             } else {
                 // Zero or negative amounts get a rate of 0, since their root is not taken.
                 val.taux = 0.0;
