@@ -19,13 +19,12 @@ namespace Locations_api.Models.Tools {
             String[] rang = { "", "er", "ème", "ème", "ème" };
             // The point is replaced by a comma before decimal.Parse, so parsing expects a culture
             // whose decimal separator is a comma.
-            IndiceIrl irl = new IndiceIrl {
+            return new IndiceIrl {
                 annee = attributes.GetNamedItem("TIME_PERIOD").InnerText.Substring(0, 4),
                 trimestre = short.Parse(attributes.GetNamedItem("TIME_PERIOD").InnerText.Substring(6, 1)),
                 indice = decimal.Parse(attributes.GetNamedItem("OBS_VALUE").InnerText.Replace(".", ",")),
                 libelle = short.Parse(attributes.GetNamedItem("TIME_PERIOD").InnerText.Substring(6, 1)).ToString() + rang[short.Parse(attributes.GetNamedItem("TIME_PERIOD").InnerText.Substring(6, 1))] + " trimestre " + attributes.GetNamedItem("TIME_PERIOD").InnerText.Substring(0, 4)
             };
-            return irl;
         }
 
     }

@@ -63,9 +63,7 @@ namespace Locations_api.Repositories.FinancesRepositories
             myDbT.addParameter("@idlocation", idlocation);
             myDbT.addParameter("@idtyppaiement", idtyppaiement);
 
-            var mtPaiements = myDbT.getList<MtPaiement>(sql);
-
-            return mtPaiements;
+            return myDbT.getList<MtPaiement>(sql);
         }
 
         public IEnumerable<Pcite> getListPcite()

@@ -358,9 +358,7 @@ namespace Locations_api.Repositories.Lmnp
                            GROUP BY nuordre, idrubrique, libellerubrique, nucpte, cdcumul 
                     ";
             myDbT.addParameter("@idetatcpta", idetatcpta);
-            List<EtatCptaDto> res = myDbT.getList<EtatCptaDto>(sql);
-
-            return res;
+            return myDbT.getList<EtatCptaDto>(sql);
         }
         
         /// <summary>

@@ -81,8 +81,7 @@ namespace Locations_api.Repositories.LocataireRepositories
             myDbT.addParameter("@idlocation", idlocation);
             myDbT.addParameter("@idlocataire", idlocataire);
 
-            List<CompteLocataire> cptes = myDbT.getList<CompteLocataire>(sql);
-            return cptes;
+            return myDbT.getList<CompteLocataire>(sql);
         }
     }
 

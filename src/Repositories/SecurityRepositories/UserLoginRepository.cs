@@ -24,8 +24,7 @@ namespace Locations_api.Repositories.SecurityRepositories
                         "";
             myDbT.addParameter("@login", userLogin.login);
             myDbT.addParameter("@password", userLogin.password);
-            User? user = myDbT.getObject<User>(sql);
-            return user;
+            return myDbT.getObject<User>(sql);
         }
     }
 }

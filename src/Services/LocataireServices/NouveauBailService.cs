@@ -27,13 +27,12 @@ public class NouveauBailService
     /// </summary>
     public NouveauBailRequest getNouveauBail()
     {
-        var result = new NouveauBailRequest()
+        return new NouveauBailRequest()
         {
             listdureecontrat = dureeContratRepository.getList(null),
             listmodalitereglement = modalitergltRepository.getList(null),
             listusagelocaux = usageLocauxRepository.getList(null)
        };
-        return result;
 
     }
 

@@ -93,11 +93,7 @@ namespace Locations_api.Services.LocataireServices
                         // The period runs from the first day of the month to the day before the
                         // first of the next month, which is the last day of that month.
                         hash["TEXTE"] = $"Je, soussigné Marc Lefranc, propriétaire du logement désigné ci-dessus, déclare avoir reçu de {locataire.civilite} {locataire.nom} {locataire.prenom} la somme de {echeance.mtecheance.ToString()+" €"} / {NumberToText.IntToFr(partieent) + (partiedec!=0?" et "+NumberToText.IntToFr(partiedec)+" cents":"")} euros, au titre du paiement du loyer et des charges pour la période de location du {(new DateTime(echeance.date.Year, echeance.date.Month, 1)).ToString("dd/MM/yyyy")} au {(new DateTime(echeance.date.Year, echeance.date.Month, 1)).AddMonths(1).AddDays(-1).ToString("dd/MM/yyyy")} et lui en donne quittance, sous réserve de tous mes droits.".Replace("\n", "");
-                        string pattern = @"\t|\n|\r";
-                        string replacement = "";
-                        Regex rgx = new Regex(pattern);
-                        string result = rgx.Replace(hash["TEXTE"], replacement);
-                        hash["TEXTE"] = result;
+                        hash["TEXTE"] = Regex.Replace(hash["TEXTE"], @"\t|\n|\r", "");
                         
                         hash["DTPAIEMENT"] = echeance.date.ToString("dd/MM/yyyy");
                         hash["DATEDUJOUR"] = DateTime.Now.ToString("dd/MM/yyyy");

@@ -45,10 +45,7 @@ public class UserLoginService
                 signingCredentials: creds
             );
 
-            var tokenHandler = new JwtSecurityTokenHandler();
-            var tokenString = tokenHandler.WriteToken(token);
-
-            return tokenString;
+            return new JwtSecurityTokenHandler().WriteToken(token);
         }
          
          return "";
