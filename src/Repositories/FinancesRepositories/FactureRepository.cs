@@ -61,11 +61,11 @@ namespace Locations_api.Repositories.FinancesRepositories
         /// <summary>
         /// Clears the document link on invoices whose IDDOC equals the value passed in.
         /// </summary>
-        public void deleteDoc(int idfacture)
+        public void deleteDoc(int iddoc)
         {
-            string sql = " UPDATE FACTURE SET IDDOC = null WHERE IDDOC = @idfacture ";
+            string sql = " UPDATE FACTURE SET IDDOC = null WHERE IDDOC = @iddoc ";
 
-            myDbT.addParameter("@idfacture", idfacture);
+            myDbT.addParameter("@iddoc", iddoc);
 
             myDbT.runSQL(sql);
         }
